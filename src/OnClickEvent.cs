@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Placeholder behaviour; OnClick has no body.
+/// </summary>
+public class OnClickEvent : MonoBehaviour {
+    void OnClick() {
+
+    }
+}

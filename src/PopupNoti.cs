@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour of its own; everything comes from PopupBase.
+/// </summary>
+public class PopupNoti : PopupBase {
+
+    public PopupNoti() { }
+
+}
