@@ -1,0 +1,5 @@
+public enum BonusType
+{
+    ADD_BALL,
+    AIM_LONG
+}

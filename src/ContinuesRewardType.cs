@@ -1,0 +1,5 @@
+public enum ContinuesRewardType
+{
+    BALL,
+    TIME
+}

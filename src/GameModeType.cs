@@ -1,0 +1,7 @@
+public enum GameModeType
+{
+    ARCADE,
+    DISTANCE,
+    STAGE,
+    TIME
+}

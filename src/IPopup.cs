@@ -1,0 +1,4 @@
+public interface IPopup
+{
+    void Hide(System.Action didHideCallback = null);
+}

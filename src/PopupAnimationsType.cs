@@ -1,0 +1,9 @@
+public enum PopupAnimationsType
+{
+    NONE,
+    SCALE,
+    SCALE_VERTICAL,
+    SCALE_HORIZONTAL,
+    FADE,
+    MOVE_FROM_TOP
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class SoundStruct
+{
+    public SoundType type;
+    public AudioClip clip;
+}

@@ -1,0 +1,8 @@
+public enum SoundType
+{
+    SHOOT,
+    PERFECT,
+    BOUNCE,
+    BACK_BOARD,
+    REWARD
+}

@@ -1,0 +1,5 @@
+public enum TrajectoryType
+{
+    NORMAL,
+    LONG
+}
