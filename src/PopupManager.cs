@@ -55,7 +55,7 @@ public class PopupManager : SingletonDontDestroy<PopupManager> {
     }
     public void ShowYesNo(string text, string textBtnYes = "OK", string textBtnNo = "Cancel", Action callBackYes = null, Action callBackNo = null) {
         var p = Create<PopupYesNo>(typeof(PopupYesNo).Name);
-        p.SetUp(text, textBtnYes, textBtnNo, callBackYes, callBackNo);
+        p.SetUp(text, textBtnNo, textBtnYes, callBackYes, callBackNo);
         p.ShowWithAnimation(null, animationsType);
     }
     public PopupLoading ShowTweakableLoading(string text = "") {
