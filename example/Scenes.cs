@@ -16,6 +16,9 @@ public static partial class Scenes
     public static void Register()
     {
         Engine.RegisterScene("HomeScene", HomeScene);
+        Engine.RegisterScene("GameScene", GameScene);
+        Engine.RegisterScene("StageScene", StageScene);
+        Engine.RegisterScene("InventoryScene", InventoryScene);
         Engine.RegisterScene("PopupTestScene", PopupTestScene);
     }
 
@@ -24,6 +27,7 @@ public static partial class Scenes
     {
         var go = new GameObject(name);
         if (parent != null) go.transform.SetParent(parent.transform);
+        go.transform.localPosition = Vector3.zero;
         go.SetActive(active);
         return go;
     }
@@ -39,6 +43,7 @@ public static partial class Scenes
     {
         var go = new GameObject(name, typeof(RectTransform));
         if (parent != null) go.transform.SetParent(parent.transform);
+        go.transform.localPosition = Vector3.zero;
         var rect = (RectTransform)go.transform;
         rect.sizeDelta = new Vector2(width, height);
         return rect;
