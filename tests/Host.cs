@@ -1,19 +1,23 @@
+using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Text.RegularExpressions;
 using UnityEngine;
 
 /// <summary>
-/// Runs the host program as a player would: commands typed into its standard input, in a folder
-/// of its own so its saved data is its own.
+/// The host program driven as a player would: commands typed into its standard input, in a
+/// folder of its own so that its saved data is its own.
 /// </summary>
-public static class Host
+public sealed class Host : IDisposable
 {
-    public static string NewFolder() { return Directory.CreateTempSubdirectory("game").FullName; }
+    const string Marker = "> wait 0";
+    readonly Process _process;
 
-    public static string Run(string commands, string folder = null, string scene = null)
+    public Host(string folder = null, string scene = null)
     {
         var start = new ProcessStartInfo("dotnet")
         {
@@ -23,12 +27,33 @@ public static class Host
         };
         start.ArgumentList.Add(typeof(Program).Assembly.Location);
         if (scene != null) start.ArgumentList.Add(scene);
-        using var process = Process.Start(start);
-        var output = process.StandardOutput.ReadToEndAsync();
-        process.StandardInput.Write(string.Join("\n", commands.Split(';').Select(c => c.Trim())) + "\n");
-        process.StandardInput.Close();
-        process.WaitForExit();
-        return output.Result;
+        _process = Process.Start(start);
+        Started = Do("");
+    }
+
+    /// <summary>What the host printed before the first command.</summary>
+    public string Started { get; }
+
+    public static string NewFolder() { return Directory.CreateTempSubdirectory("game").FullName; }
+
+    /// <summary>Types the commands (separated by ';') and returns what the host printed for them.</summary>
+    public string Do(string commands)
+    {
+        foreach (var c in commands.Split(';').Select(c => c.Trim()).Where(c => c.Length > 0))
+            _process.StandardInput.WriteLine(c);
+        _process.StandardInput.WriteLine("wait 0");
+        var output = new StringBuilder();
+        string line;
+        while ((line = _process.StandardOutput.ReadLine()) != null && line != Marker)
+            output.AppendLine(line);
+        return output.ToString();
+    }
+
+    public void Dispose()
+    {
+        _process.StandardInput.Close();
+        if (!_process.WaitForExit(10000)) _process.Kill();
+        _process.Dispose();
     }
 
     /// <summary>What the last "look" printed.</summary>
@@ -39,10 +64,27 @@ public static class Host
         return end < 0 ? output.Substring(at) : output.Substring(at, end - at);
     }
 
-    /// <summary>The world position that look printed for the first sprite of that object.</summary>
-    public static Vector2 PositionOf(string look, string name)
+    /// <summary>The world positions that look printed for the sprites of objects of that name.</summary>
+    public static List<Vector2> PositionsOf(string look, string name)
     {
-        var m = Regex.Match(look, Regex.Escape(name) + @" .*at \((-?[\d.]+), (-?[\d.]+)\)");
-        return new Vector2(float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture));
+        return Regex.Matches(look, Regex.Escape(name) + @" .*at \((-?[\d.]+), (-?[\d.]+)\)")
+            .Select(m => new Vector2(float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture)))
+            .ToList();
     }
+
+    /// <summary>
+    /// Drags back from the waiting ball (the one farthest right) so that it comes down through the
+    /// target after the given flight time, lets go, and waits for it to land.
+    /// </summary>
+    public string Shoot(float targetX, float targetY, float flightTime = 1.6f)
+    {
+        var ball = PositionsOf(LastLook(Do("look")), "Ball(Clone)").OrderBy(p => p.x).Last();
+        int steps = (int)Math.Round(flightTime / Engine.FrameTime);
+        float t = steps * Engine.FrameTime;
+        float vx = (targetX - ball.x) / t;
+        float vy = (targetY - ball.y + 9.81f * Engine.FrameTime * Engine.FrameTime * steps * (steps + 1) / 2) / t;
+        return Do(FormattableString.Invariant($"down 600 400; move {600 - vx / 0.05f} {400 - vy / 0.05f}; up; wait {flightTime + 1}"));
+    }
+
+    public static int Count(string output, string text) { return Regex.Matches(output, Regex.Escape(text)).Count; }
 }
