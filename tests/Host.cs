@@ -76,15 +76,24 @@ public sealed class Host : IDisposable
     /// Drags back from the waiting ball (the one farthest right) so that it comes down through the
     /// target after the given flight time, lets go, and waits for it to land.
     /// </summary>
-    public string Shoot(float targetX, float targetY, float flightTime = 1.6f)
+    public string Shoot(float targetX, float targetY, float flightTime = 1.6f, float after = 1)
     {
         var ball = PositionsOf(LastLook(Do("look")), "Ball(Clone)").OrderBy(p => p.x).Last();
         int steps = (int)Math.Round(flightTime / Engine.FrameTime);
         float t = steps * Engine.FrameTime;
         float vx = (targetX - ball.x) / t;
         float vy = (targetY - ball.y + 9.81f * Engine.FrameTime * Engine.FrameTime * steps * (steps + 1) / 2) / t;
-        return Do(FormattableString.Invariant($"down 600 400; move {600 - vx / 0.05f} {400 - vy / 0.05f}; up; wait {flightTime + 1}"));
+        return Do(FormattableString.Invariant($"down 600 400; move {600 - vx / 0.05f} {400 - vy / 0.05f}; up; wait {flightTime + after}"));
     }
+
+    /// <summary>A perfect goal: down through the middle of the hoop at (-7, 1) from high up.</summary>
+    public string Perfect(float after = 1) { return Shoot(-7, 1, 1.8f, after); }
+
+    /// <summary>A shot thrown backwards, away from the hoop: a miss.</summary>
+    public string Miss() { return Do("down 600 400; move 500 300; up; wait 1.2"); }
+
+    /// <summary>Starts a game of that mode from the home screen, past its tutorial.</summary>
+    public string Play(string mode) { return Do("tap " + mode + "; tap Start; wait 1"); }
 
     public static int Count(string output, string text) { return Regex.Matches(output, Regex.Escape(text)).Count; }
 }
