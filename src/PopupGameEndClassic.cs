@@ -80,7 +80,7 @@ public class PopupGameEndClassic : PopupBase
         // The scene load runs as the hide callback, after the popup has finished closing.
         HidePopUp(() =>
         {
-            SceneUtil.LoadScene("MainMenuScene");
+            SceneUtil.LoadScene("HomeScene");
         });
     }
 

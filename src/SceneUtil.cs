@@ -53,7 +53,7 @@ public static class SceneUtil
 		SceneManager.LoadScene(sceneName);
 
 		if (AdManager.Instance != null) { //check if have ad admod script in
-            if (sceneName.Equals("MainMenuScene"))
+            if (sceneName.Equals("HomeScene"))
             {
                 // Returning to the main menu allows one more stage interstitial.
                 AdManager.Instance.isAbleToShowStageAd = true;
