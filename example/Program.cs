@@ -15,27 +15,30 @@ public static class Program
 {
     public static void Main(string[] args)
     {
+        Start(args.Length > 0 ? args[0] : "HomeScene");
+        string line;
+        while (!Engine.QuitRequested && (line = Console.ReadLine()) != null && line.Trim() != "quit")
+            Run(line);
+    }
+
+    /// <summary>Loads the first scene and lets its objects start, as the player opens the app.</summary>
+    public static void Start(string scene)
+    {
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Engine.Reset();
         Scenes.Register();
-        SceneManager.LoadScene(args.Length > 0 ? args[0] : "HomeScene");
+        SceneManager.LoadScene(scene);
         Engine.Frame();
         Engine.Frame();
-
-        string line;
-        while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
-        {
-            var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length == 0) continue;
-            Console.WriteLine("> " + string.Join(" ", words));
-            if (words[0] == "quit") break;
-            Run(words);
-        }
     }
 
-    static void Run(string[] w)
+    /// <summary>Echoes and carries out one command of the player.</summary>
+    public static void Run(string line)
     {
+        var w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (w.Length == 0) return;
+        Console.WriteLine("> " + string.Join(" ", w));
         switch (w[0])
         {
             case "tap":
@@ -99,6 +102,7 @@ public static class Program
         Console.WriteLine("scene " + SceneManager.GetActiveScene().name);
         foreach (var go in Engine.Hierarchy())
         {
+            if (Transparent(go)) continue;
             var shown = new List<string>();
             var text = go.GetComponent<Text>()?.text ?? go.GetComponent<TextMeshProUGUI>()?.text;
             if (text != null) shown.Add("\"" + text + "\"");
@@ -116,5 +120,16 @@ public static class Program
             for (var t = go.transform.parent; t != null; t = t.parent) depth++;
             Console.WriteLine(new string(' ', 2 * depth) + go.name + " " + string.Join(" ", shown));
         }
+    }
+
+    /// <summary>Under a CanvasGroup faded out to nothing.</summary>
+    static bool Transparent(GameObject go)
+    {
+        for (var t = go.transform; t != null; t = t.parent)
+        {
+            var group = t.GetComponent<CanvasGroup>();
+            if (group != null && group.alpha <= 0) return true;
+        }
+        return false;
     }
 }

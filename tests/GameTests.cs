@@ -10,7 +10,7 @@ public class GameTests
     {
         var folder = Host.NewFolder();
         using var host = new Host(folder);
-        Assert.Contains("DontShowAgain [ ]", host.Do("tap Arcade; look"));
+        Assert.Contains("DontShowAgain [ ]", host.Do("tap Arcade; wait 0.5; look"));
         host.Do("tap DontShowAgain; tap Start; wait 1");
         Assert.Equal(28, Host.Count(host.Do("down 600 400; move 700 300; look"), "Dot(Clone)"));
         host.Do("move 600 400; up");
