@@ -3,6 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Rules of the game's own code that need no scene.</summary>
+[Collection(InProcess.Collection)]
 public class RulesTests
 {
     [Fact]
