@@ -27,6 +27,8 @@ public class HomeTests
         Assert.Contains("Message \"Music: Hey - Bensound.com\"", look);
         Assert.Contains("Vibrate [ ]", look);
         Assert.DoesNotContain("Vibrate [", host.Do("tap OK; tap Close; wait 1; look"));
+        host.Play("Arcade");
+        Assert.DoesNotContain("Vibrate", host.Perfect());
         var saved = File.ReadAllText(Path.Combine(folder, "PlayerPrefs.json"));
         Assert.Contains("\"music_save_key\":0", saved);
         Assert.Contains("\"vibrate_save_key\":0", saved);
