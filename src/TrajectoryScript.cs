@@ -12,7 +12,6 @@ public class TrajectoryScript : MonoBehaviour
     public GameObject dotPrefab;
     public int numberOfDots = 30;
     public float power = 0.05f;
-    public float dotTimeStep = 0.05f;
     public bool isActive;
 
     public Action OnBeginShootBall;
@@ -20,6 +19,8 @@ public class TrajectoryScript : MonoBehaviour
 
     [SerializeField]
     private TrajectoryType trajectoryType;
+
+    const float DOT_TIME_STEP = 0.05f;
 
     List<GameObject> _dots = new List<GameObject>();
     Vector2 _beginTouchPos;
@@ -91,7 +92,7 @@ public class TrajectoryScript : MonoBehaviour
             _dots[i].SetActive(i < count);
             if (i >= count) continue;
 
-            float t = (i + 1) * dotTimeStep;
+            float t = (i + 1) * DOT_TIME_STEP;
             _dots[i].transform.position = start + velocity * t + gravity * (0.5f * t * t);
             _dots[i].GetComponent<SpriteRenderer>().color = color;
         }
