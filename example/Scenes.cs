@@ -286,7 +286,6 @@ public static partial class Scenes
         Btn(moreGold.gameObject, "Close", moreGold.OnTouchCloseButton);
 
         var rating = Popup<PopupRating>(holder, "PopupRating");
-        Txt(rating.gameObject, "Message", "Do you like the game? Rate it!");
         Btn(rating.gameObject, "Rate", rating.OnTouchRateButton);
         Btn(rating.gameObject, "No", rating.OnTouchNoButton);
 
