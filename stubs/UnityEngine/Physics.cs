@@ -12,13 +12,14 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
-            var bodies = Engine.Hierarchy().SelectMany(g => g.GetComponents<Rigidbody2D>()).Where(b => b.simulated).ToList();
+            var objects = Engine.Hierarchy().ToList();
+            var bodies = objects.SelectMany(g => g.GetComponents<Rigidbody2D>()).Where(b => b.simulated).ToList();
             foreach (var b in bodies)
             {
                 b.velocity += gravity * b.gravityScale * dt;
                 b.transform.position += (Vector3)(b.velocity * dt);
             }
-            var colliders = Engine.Hierarchy().SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled).ToList();
+            var colliders = objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled).ToList();
             contacts.RemoveWhere(p => !colliders.Contains(p.Item1) || !colliders.Contains(p.Item2));
             foreach (var m in colliders.Where(c => bodies.Any(b => b.gameObject == c.gameObject)).ToList())
                 foreach (var c in colliders)
