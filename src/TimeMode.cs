@@ -314,7 +314,7 @@ public class TimeMode : IGameMode
         // the value back into _currentTime.
         _countdownTween =
         DOVirtual.Float(_currentTime, 0, _currentTime,
-                    (f) => _currentTime = f)
+                    (f) => _currentTime = f).SetEase(Ease.Linear)
                     .OnComplete(() =>
                      {
                          Debug.Log("TimeMode : On time out");

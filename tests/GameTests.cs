@@ -126,7 +126,9 @@ public class GameTests
         host.Play("Time");
         Assert.Contains("Time \"59s\"", host.Do("wait 1; look"));
         Assert.Contains("OnChangeTime : 61", host.Perfect());
-        var timeOut = host.Do("wait 62; look");
+        Assert.Contains("Time \"30s\"", host.Do("wait 30; look"));
+        Assert.Contains("Time \"39s\"", host.Perfect(0.1f) + host.Do("look"));
+        var timeOut = host.Do("wait 42; look");
         Assert.Contains("TimePanel \"Watch a video for 10 more seconds\"", timeOut);
         Assert.DoesNotContain("Ball(Clone)", Host.LastLook(timeOut));
         var more = host.Do("tap OK; wait 1; look");
