@@ -318,8 +318,8 @@ public class PopupManager : SingletonDontDestroy<PopupManager> {
     }
 
     /// <summary>
-    /// A null or empty type list hides every stacked pop-up; otherwise only exact type matches, not
-    /// subclasses, are hidden.
+    /// A null or empty type list hides every stacked pop-up; otherwise exact type matches, not
+    /// subclasses, are kept and the others hidden.
     /// </summary>
     public void DestroyAllPopupOfKind(List<Type> types) {
         // Targets are gathered first because Hide may change showingPopups while it is being
@@ -331,7 +331,7 @@ public class PopupManager : SingletonDontDestroy<PopupManager> {
             }
             else {
                 int popupIndex = types.FindIndex(x => popup.GetType() == x);
-                if (popupIndex >= 0) {
+                if (popupIndex < 0) {
                     popUps.Add(popup);
                 }
             }

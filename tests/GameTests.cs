@@ -94,6 +94,9 @@ public class GameTests
         var popup = end.Substring(end.IndexOf("Retry") - 60);
         Assert.Matches("Best \"[1-9]\\d*\"\\s+Score \"[1-9]\\d*\"", popup);
         Assert.Contains("GAME STARTED", host.Do("tap Retry; wait 0.1; tap Start; wait 1"));
+        for (int i = 0; i < 5; i++) host.Miss();
+        var noVideo = host.Do("wait 1; net off; tap OK; wait 1; net on; look");
+        Assert.Matches("Message \"Can not watch video ads!\"\\s+OK \"OK\" \\(button\\)(.|\\n)+Retry", noVideo);
     }
 
     [Fact]
