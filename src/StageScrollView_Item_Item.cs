@@ -25,6 +25,7 @@ public class StageScrollView_Item_Item : MonoBehaviour
 			return;
 		}
 
+		gameObject.SetActive(true);
 		this.stage = stage;
 
 		// A stage is unlocked when it is at or below the highest unlocked stage.

@@ -76,6 +76,7 @@ public class StageTests
         Assert.Contains("Left \"Left\" (button)", second);
         Assert.Contains("Stage \"1\" (button)", host.Do("down 400 300; move 600 300; up; wait 1; look"));
         Assert.Contains("Stage \"51\" (button)", host.Do("down 600 300; move 400 300; up; tap Right; wait 1; look"));
+        Assert.Contains("Stage \"950\" (button)", host.Do(string.Concat(Enumerable.Repeat("tap Right; wait 1; ", 37)) + "tap Left; wait 1; tap Left; wait 1; look"));
     }
 
     [Fact]
