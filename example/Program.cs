@@ -77,10 +77,15 @@ public static class Program
         }
     }
 
-    /// <summary>Presses the Button, or flips the Toggle, on the N-th active object of that name, else the last.</summary>
+    /// <summary>
+    /// Presses the Button, or flips the Toggle, on the N-th active object of that name, else the last.
+    /// While the pop-ups' dim blocks touches, only what is drawn above it (later in the hierarchy) can be pressed.
+    /// </summary>
     static void Tap(string name, int n)
     {
-        var found = Engine.Hierarchy().Where(g => g.name == name && (g.GetComponent<Button>() != null || g.GetComponent<Toggle>() != null)).ToList();
+        var all = Engine.Hierarchy().ToList();
+        int dim = all.FindIndex(g => g.GetComponent<PopupDimBackground>() != null && g.GetComponent<CanvasGroup>().blocksRaycasts);
+        var found = all.Skip(dim + 1).Where(g => g.name == name && (g.GetComponent<Button>() != null || g.GetComponent<Toggle>() != null)).ToList();
         if (found.Count == 0 || n > found.Count)
         {
             Console.WriteLine("nothing to tap: " + name);

@@ -209,8 +209,9 @@ public static partial class Scenes
     {
         var go = Go("PopupManager");
         var manager = go.AddComponent<PopupManager>();
-        manager.initiateRoot = Go("PopupRoot", go);
         manager.dimBackground = Go("DimBackground", go).AddComponent<PopupDimBackground>();
+        manager.dimBackground.GetComponent<CanvasGroup>().blocksRaycasts = false;
+        manager.initiateRoot = Go("PopupRoot", go);
         manager.useDim = true;
         Go("PopupCamera", go).AddComponent<Camera>().depth = 10;
         var holder = Go("PopupPrefabs", go, false);
@@ -331,6 +332,9 @@ public static partial class Scenes
         MainCamera();
         Popups();
         var test = Go("PopupManagerTest").AddComponent<PopupManagerTest>();
+        // Kept with the pop-ups, after their dim, so that its buttons are drawn above the dim and can be
+        // pressed while a pop-up shows.
+        UnityEngine.Object.DontDestroyOnLoad(test.gameObject);
         Btn(test.gameObject, "Message", test.TestPopupMessage);
         Btn(test.gameObject, "YesNo", test.TestPopupYesNo);
         Btn(test.gameObject, "Loading", test.TestPopupLoading);

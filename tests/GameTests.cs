@@ -72,6 +72,7 @@ public class GameTests
         var over = host.Miss() + host.Do("look");
         Assert.Contains("BallPanel \"Watch a video for 2 more balls\"", over);
         Assert.Contains("Skip \"Skip\" (button, disabled)", over);
+        Assert.Contains("nothing to tap: Pause", host.Do("tap Pause"));
         var video = host.Do("tap OK; wait 1; look");
         Assert.Contains("Ads: rewarded video shown", video);
         Assert.Contains("Lives \"2\"", video);
