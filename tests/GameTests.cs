@@ -179,6 +179,7 @@ public class GameTests
         Assert.Contains("Time \"59s\"", paused);
         Assert.Contains("Time \"59s\"", host.Do("wait 3; look"));
         Assert.Contains("Time \"56s\"", host.Do("tap Resume; wait 3; look"));
+        Assert.Contains("Time \"56s\"", host.Do("pause; wait 10; resume; look"));
         Assert.Contains("scene HomeScene", host.Do("tap Pause; tap Home; wait 0.1; look"));
     }
 

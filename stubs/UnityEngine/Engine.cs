@@ -26,6 +26,7 @@ namespace UnityEngine
         internal static int frameCount;
 
         public static bool QuitRequested { get; internal set; }
+        static bool inBackground;
 
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
@@ -45,6 +46,7 @@ namespace UnityEngine
             pendingScene = null;
             frameCount = 0;
             QuitRequested = false;
+            inBackground = false;
             Time.Reset();
             Input.Clear();
             PlayerPrefs.Reload();
@@ -79,8 +81,10 @@ namespace UnityEngine
         }
 
         #region frame loop
+        /// <summary>Runs one frame; none runs while the app is in the background.</summary>
         public static void Frame()
         {
+            if (inBackground) return;
             frameCount++;
             Time.Advance(FrameTime);
             foreach (var b in Behaviours())
@@ -119,6 +123,7 @@ namespace UnityEngine
         /// <summary>The app goes to the background (true) or comes back (false).</summary>
         public static void Pause(bool pause)
         {
+            inBackground = pause;
             foreach (var b in Behaviours()) Send(b, "OnApplicationPause", pause);
         }
 
