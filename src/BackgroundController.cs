@@ -74,7 +74,7 @@ public class BackgroundController : Singleton<BackgroundController> {
 	}
 
 	void SetNumberOfBackground(int number) {
-		if (number == backgrounds.Count) {
+		if (number == backgrounds.Count && backgrounds.All(b => b.gameObject.activeSelf)) {
 			return;
 		}
 
@@ -89,7 +89,7 @@ public class BackgroundController : Singleton<BackgroundController> {
 		}
 
 		for (int i = 0; i < backgrounds.Count; i++) {
-			backgrounds[i].gameObject.SetActive(i <= number);
+			backgrounds[i].gameObject.SetActive(i < number);
 		}
 	}
 

@@ -126,11 +126,11 @@ public class GoldManager : Singleton<GoldManager>
     private void OnContactWithBall(GoldController gold)
     {
         gold.Disappear();
-        // The list is checked first because the coin may already have been cleared by a ball being
-        // hidden.
-        if (golds.Contains(gold))
+        // A coin no longer in the list was already collected, or cleared by a ball being hidden,
+        // so it gives no gold again.
+        if (!golds.Remove(gold))
         {
-            golds.Remove(gold);
+            return;
         }
 
         currentGolds += numberOfPerGold;

@@ -66,7 +66,7 @@ public class PopupContinues : PopupBase
             // the skip callback.
             timerTweener =
                 DOVirtual.Float(1f, 0f, Constant.WATCH_VIDEO_DURATION, (f) => timerFiller.fillAmount = f)
-                    .OnComplete(() => Hide(onHideCallback));
+                    .OnComplete(OnTouchSkipButton);
             // The last argument makes the delay ignore Time.timeScale, so it still runs while the
             // game is paused.
             DOVirtual.DelayedCall(1f, () => skipButton.interactable = true, true);

@@ -61,6 +61,18 @@ public class GameTests
         Assert.Contains("AddGoldText \"+ 2 Golds\"", output);
         Assert.Contains("Gold \"2\"", output);
         Assert.Contains("\\u0022golds\\u0022:2", File.ReadAllText(Path.Combine(folder, "PlayerPrefs.json")));
+
+        using var time = new Host();
+        time.Play("Time");
+        coins = Host.PositionsOf(time.Do("look"), "Coin");
+        while (coins.Count == 0 || Host.PositionsOf(time.Do("look"), "Ball(Clone)").Max(b => b.x) - coins[0].x < 4)
+        {
+            time.Miss();
+            coins = Host.PositionsOf(time.Do("look"), "Coin");
+        }
+        // A slow shot and then a fast one both pass the coin: only the first touch pays.
+        time.Shoot(coins[0].x, coins[0].y, 1.2f, -0.6f);
+        Assert.Contains("Gold \"2\"", time.Shoot(coins[0].x, coins[0].y, 0.4f) + time.Do("look"));
     }
 
     [Fact]
@@ -107,7 +119,9 @@ public class GameTests
         host.Play("Arcade");
         for (int i = 0; i < 5; i++) host.Miss();
         Assert.DoesNotContain("Retry", host.Do("wait 9; look"));
-        Assert.Contains("Retry \"Retry\" (button)", host.Do("wait 2; look"));
+        var end = host.Do("wait 0.3; tap OK; wait 1.7; look");
+        Assert.DoesNotContain("rewarded video", end);
+        Assert.Contains("Retry \"Retry\" (button)", end);
     }
 
     [Fact]
@@ -210,6 +224,9 @@ public class GameTests
         var ball = Host.PositionsOf(look, "Ball(Clone)").First();
         Assert.Equal(ball.x, Host.PositionsOf(look, "Shadow").First().x);
         Assert.DoesNotContain("PerfectEffect", host.Do("wait 1; look"));
+        // A miss that grazes the rim leaves no touch for the next clean goal.
+        host.Shoot(-8.2f, 1.3f, 1.8f);
+        Assert.Contains("Pefect :True", host.Perfect());
     }
 
     [Fact]
@@ -219,6 +236,10 @@ public class GameTests
         host.Play("Distance");
         Assert.Equal(2, Host.Count(host.Do("look"), "BackgroundTile"));
         for (int meter = 3; meter < 11; meter++) Assert.Contains("OnChangeMeter : " + (meter + 1), host.Perfect());
+        Assert.Equal(3, Host.Count(host.Do("wait 1; look"), "BackgroundTile"));
+        host.Miss();
+        Assert.Equal(2, Host.Count(host.Do("wait 1; look"), "BackgroundTile"));
+        host.Perfect();
         Assert.Equal(3, Host.Count(host.Do("wait 1; look"), "BackgroundTile"));
     }
 }
