@@ -442,9 +442,8 @@ public class PopupManager : SingletonDontDestroy<PopupManager> {
 
     void Update() {
         if ( Application.platform == RuntimePlatform.Android ) {
-            // GetKey is true every frame the key is held, so a long press can close several
-            // pop-ups in turn.
-            if ( Input.GetKey(KeyCode.Escape) ) {
+            // GetKeyDown is true only in the frame the key goes down, so one press closes one pop-up.
+            if ( Input.GetKeyDown(KeyCode.Escape) ) {
                 if ( showingPopups.Count > 0 ) {
                     if ( ((PopupBase)showingPopups.Peek()).isEnableBackButtonAction ) {
                         showingPopups.Peek().Hide(null);
@@ -490,6 +489,7 @@ public class PopupManager : SingletonDontDestroy<PopupManager> {
     }
 
     void ScaleAnimation(GameObject obj, bool forward, Action callbackAfterAnimation) {
+        isMotioning = true;
         Vector3 from = new Vector3(0f, 0f, 0f);
         Vector3 to = new Vector3(1f, 1f, 1f);
         if (!forward) {
@@ -511,6 +511,7 @@ public class PopupManager : SingletonDontDestroy<PopupManager> {
     }
 
     void ScaleVerticalAnimation(GameObject obj, bool forward, Action callbackAfterAnimation) {
+        isMotioning = true;
         // Keeps the current x scale and grows y and z from zero.
         Vector3 from = new Vector3(obj.transform.localScale.x, 0f, 0f);
         Vector3 to = new Vector3(1f, 1f, 1f);
@@ -531,6 +532,7 @@ public class PopupManager : SingletonDontDestroy<PopupManager> {
     }
 
     void ScaleHorizontalAnimation(GameObject obj, bool forward, Action callbackAfterAnimation) {
+        isMotioning = true;
         // Keeps the current y scale and grows x and z from zero.
         Vector3 from = new Vector3(0f, obj.transform.localScale.y, 0f);
         Vector3 to = new Vector3(1f, 1f, 1f);
@@ -551,6 +553,7 @@ public class PopupManager : SingletonDontDestroy<PopupManager> {
     }
 
     void FadeInOutAnimation(GameObject obj, bool forward, Action callbackAfterAnimation) {
+        isMotioning = true;
         bool isAlreadyHaveCanvasGroup = true;
         var mCanvas = obj.GetComponent<CanvasGroup>();
         // A CanvasGroup added only for the fade is removed again when it ends so the prefab keeps
@@ -582,6 +585,7 @@ public class PopupManager : SingletonDontDestroy<PopupManager> {
     }
 
     void MoveFromTopAnimation(GameObject obj, bool forward, Action callbackAfterAnimation) {
+        isMotioning = true;
         var to = (Vector2)obj.transform.localPosition;
         // Slides in from a y of Screen.height in local space to the pop-up's current position.
         var from = new Vector2(to.x, Screen.height);
@@ -622,11 +626,6 @@ public class PopupManager : SingletonDontDestroy<PopupManager> {
                 () => {
                     if (!isAlreadyHaveCanvasGroup) {
                         DestroyImmediate(mCanvas);
-                    }
-                    // The callback runs from both the move and the fade completions, so it is
-                    // called twice per animation.
-                    if (callbackAfterAnimation != null) {
-                        callbackAfterAnimation();
                     }
                 });
         #endregion

@@ -61,6 +61,16 @@ public class PopupCallTests
     }
 
     [Fact]
+    public void APopupSlidingFromTheTopCallsBackOnceWhenHidden()
+    {
+        InProcess.Start();
+        int hidden = 0;
+        Popups.ShowEndGame(2, 1).Hide(() => hidden++);
+        InProcess.Do("wait 0.5");
+        Assert.Equal(1, hidden);
+    }
+
+    [Fact]
     public void StageInfoIsCreatedByNameAndBothButtonsCloseIt()
     {
         InProcess.Start();
