@@ -1,4 +1,5 @@
 using DG.Tweening;
+using System.Collections.Generic;
 using UnityEngine;
 using Vexe.Runtime.Extensions;
 using Vexe.Runtime.Types;
@@ -35,8 +36,12 @@ public class HoopController : Singleton<HoopController>
         if (!hoopCloth)
             return false;
         // Returns false when no cloth is assigned; colliders already in the list are not added
-        // twice.
-        return hoopCloth.capsuleColliders.AddIfNotExists(col);
+        // twice. The cloth's array is a copy, so the grown list is assigned back.
+        var colliders = new List<CapsuleCollider>(hoopCloth.capsuleColliders);
+        if (!colliders.AddIfNotExists(col))
+            return false;
+        hoopCloth.capsuleColliders = colliders.ToArray();
+        return true;
     }
 
     public void SetConfiguration(GameModeInfo info)

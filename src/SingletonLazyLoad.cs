@@ -13,8 +13,8 @@ public class SingletonLazyLoad<T> : BaseBehaviour where T : SingletonLazyLoad<T>
 
     protected static T instance;
     /// <summary>
-    /// Set on the first OnDestroy of any instance, including one destroyed when its scene unloads,
-    /// after which Instance returns null for good.
+    /// Set when the application quits, after which Instance returns null for good; an instance
+    /// destroyed with its scene is made again by the next read of Instance.
     /// </summary>
     private static bool applicationIsQuitting = false;
 
@@ -71,7 +71,7 @@ public class SingletonLazyLoad<T> : BaseBehaviour where T : SingletonLazyLoad<T>
         Debug.LogFormat("<color=#028F95>[{0}] AwakeEx</color>", GetType());
     }
 
-    public void OnDestroy()
+    public void OnApplicationQuit()
     {
         applicationIsQuitting = true;
     }

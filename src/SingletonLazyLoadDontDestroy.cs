@@ -2,8 +2,8 @@
  * Gives each subclass T one shared component instance that survives scene loads. Reading Instance
  * creates a new GameObject with T attached when none is registered. Unity then runs Awake on it,
  * which registers it, unparents it, marks it DontDestroyOnLoad, renames it and calls the AwakeEx
- * hook. Any later copy reaching Awake destroys its own GameObject. Once any instance is destroyed,
- * a static flag makes Instance return null and HasInstance false.
+ * hook. Any later copy reaching Awake destroys its own GameObject. Once the application quits, a
+ * static flag makes Instance return null and HasInstance false.
  */
 using Vexe.Runtime.Types;
 using UnityEngine;
@@ -14,7 +14,7 @@ public class SingletonLazyLoadDontDestroy<T> : BaseBehaviour where T : Singleton
 
     protected static T instance;
     /// <summary>
-    /// Set by OnDestroy and never cleared, so it stays true for the rest of the run.
+    /// Set by OnApplicationQuit and never cleared, so it stays true for the rest of the run.
     /// </summary>
     private static bool applicationIsQuitting = false;
 
@@ -72,7 +72,7 @@ public class SingletonLazyLoadDontDestroy<T> : BaseBehaviour where T : Singleton
         Debug.LogFormat("<color=#028F95>[{0}] AwakeEx</color>", GetType());
     }
 
-    public void OnDestroy()
+    public void OnApplicationQuit()
     {
         applicationIsQuitting = true;
     }

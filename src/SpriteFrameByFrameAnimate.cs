@@ -33,7 +33,7 @@ public class SpriteFrameByFrameAnimate : MonoBehaviour
         // e.g. 4 frames and loop 2 give 7 steps.
         while (loop == -1 || index <= (spriteList.Length - 1)* loop) {
             yield return new WaitForSeconds(duration / spriteList.Length);
-            animatedSprite.sprite = spriteList[(++_currentIndex) % (spriteList.Length - 1)];
+            animatedSprite.sprite = spriteList[(++_currentIndex) % spriteList.Length];
             index++;
         }
 

@@ -79,9 +79,8 @@ public class StageScrollView : BaseBehaviour
 	#region Class
 	void Start()
 	{
-		// The last page index assumes 25 stages per page, while other ranges use the item's own
-		// slot count.
-		_maxIndex = Constant.STAGE_MAX_NUMBER / 25;
+		// The last page is the one holding the stage maximum, with the item's own slot count per page.
+		_maxIndex = (Constant.STAGE_MAX_NUMBER - 1) / stageScrollViewItemPrefab.GetComponent<StageScrollView_Item>().GetNumberOfLevel();
 		CalculateLeftAndRightPoint();
 		ReupdateScrollViewHeight();
 		SetUp(BasketUser.GetHighestUnlockedStage(), BasketUser.GetHighestUnlockedStage());
@@ -143,9 +142,9 @@ public class StageScrollView : BaseBehaviour
 
 	StageItemRange GetRangeOfIndex(int index, int numberOfStagesPerItem)
 	{
-		// Page 1 with 25 per page yields stages 26 to 51, the end clamped to the stage maximum.
+		// Page 1 with 25 per page yields stages 26 to 50, the end clamped to the stage maximum.
 		int startIdx = (index * numberOfStagesPerItem) + 1;
-		int endIdx = Mathf.Clamp(startIdx + numberOfStagesPerItem, 0, Constant.STAGE_MAX_NUMBER);
+		int endIdx = Mathf.Clamp(startIdx + numberOfStagesPerItem - 1, 0, Constant.STAGE_MAX_NUMBER);
 		return new StageItemRange(startIdx, endIdx);
 	}
 	void AddItem(StageScrollView_Item mItem, int mIndex)

@@ -56,6 +56,7 @@ public class UserInteractManager : SingletonDontDestroy<UserInteractManager>
 		else if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended)
 		{
 			isAbleToDrag = true;
+			OnUserUnTouch.Invoke(Input.GetTouch(0).position);
 		}
 	}
 }

@@ -60,7 +60,7 @@ namespace UnityEngine
 
     public class Cloth : Component
     {
-        public CapsuleCollider[] capsuleColliders;
+        public CapsuleCollider[] capsuleColliders = new CapsuleCollider[0];
     }
 
     public class HingeJoint2D : Behaviour { }
