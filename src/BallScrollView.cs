@@ -109,7 +109,7 @@ public class BallScrollView : MonoBehaviour
 		int num = BasketUser.GetUserInfo().golds;
 		if (num >= item.ballItem.price)
 		{
-			string message = "Unlock with <color=ogrange>" + item.ballItem.price + "</color> Golds";
+			string message = "Unlock with <color=orange>" + item.ballItem.price + "</color> Golds";
 			SingletonDontDestroy<PopupManager>.Instance.ShowYesNo(message, "OK", "Cancel", delegate
 			{
 				SingletonDontDestroy<GameManager>.Instance.BuyBall(item.ballItem);

@@ -21,8 +21,8 @@ public class UIAddGold : MonoBehaviour
     }
 
     /// <summary>
-    /// Earlier scale tweens and the hide timer are stopped, so a quick second pickup restarts the
-    /// effect.
+    /// Earlier scale and fade tweens and the hide timer are stopped, so a quick second pickup
+    /// restarts the effect.
     /// </summary>
     private void SetAddGolds(int finalGold, int amount)
     {
@@ -30,6 +30,7 @@ public class UIAddGold : MonoBehaviour
         text.text = "+ " + amount + " Golds";
 
         text.gameObject.transform.DOKill();
+        text.DOKill();
         text.color = Color.white;
 
         if (_hideTweener != null)

@@ -46,10 +46,12 @@ public class UIInventory : MonoBehaviour
             SingletonDontDestroy<GameManager>.Instance.UpdateGold(currentGold + bonusGold, bonusGold);
 
             SingletonDontDestroy<PopupManager>.Instance.ShowMessage("You got " + bonusGold + " golds", "OK", null);
+            watchVideo.interactable = true;
 
         }, () =>
         {
             SingletonDontDestroy<PopupManager>.Instance.ShowMessage("Can not watch video ads !", "OK", null);
+            watchVideo.interactable = true;
         });
     }
 }

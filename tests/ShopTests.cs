@@ -21,7 +21,7 @@ public class ShopTests
         Assert.Contains("GetGold \"GetGold\" (button)", host.Do("tap Ball 2; look"));
         Assert.Contains("Gold \"100\"", host.Do("tap GetGold; tap OK; look"));
 
-        Assert.Contains("Unlock with <color=ogrange>100</color> Golds", host.Do("tap Ball 2; look"));
+        Assert.Contains("Unlock with <color=orange>100</color> Golds", host.Do("tap Ball 2; look"));
         var bought = host.Do("tap OK; look");
         Assert.Contains("Gold \"0\"", bought);
         Assert.DoesNotContain("Price \"100\"", bought);
