@@ -16,12 +16,12 @@ public class UIAddMeterEffect : MonoBehaviour
 
 	private void OnEnable()
 	{
-		GameEventBroadcaster.OnChangeMeterBroadcast += new System.Action<int, int>(OnChangeText);
+		GameEventBroadcaster.OnChangeMeterBroadcast += OnChangeText;
 	}
 
 	private void OnDisable()
 	{
-		GameEventBroadcaster.OnChangeMeterBroadcast -= new System.Action<int, int>(OnChangeText);
+		GameEventBroadcaster.OnChangeMeterBroadcast -= OnChangeText;
 	}
 
 	private void OnChangeText(int number, int amount)

@@ -27,12 +27,12 @@ public class UIBestScoreText : MonoBehaviour
 
 	private void OnEnable()
 	{
-		GameEventBroadcaster.OnChangeScoreBroadcast += new System.Action<int, int>(OnChangeText);
+		GameEventBroadcaster.OnChangeScoreBroadcast += OnChangeText;
 	}
 
 	private void OnDisable()
 	{
-		GameEventBroadcaster.OnChangeScoreBroadcast -= new System.Action<int, int>(OnChangeText);
+		GameEventBroadcaster.OnChangeScoreBroadcast -= OnChangeText;
 	}
 
 	private void OnChangeText(int number, int amount)

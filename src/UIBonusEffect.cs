@@ -16,12 +16,12 @@ public class UIBonusEffect : MonoBehaviour
 
 	private void OnEnable()
 	{
-		GameEventBroadcaster.OnGetBonusBroadcast += new System.Action<BonusType>(SetBonusType);
+		GameEventBroadcaster.OnGetBonusBroadcast += SetBonusType;
 	}
 
 	private void OnDisable()
 	{
-		GameEventBroadcaster.OnGetBonusBroadcast -= new System.Action<BonusType>(SetBonusType);
+		GameEventBroadcaster.OnGetBonusBroadcast -= SetBonusType;
 	}
 
 	private void SetBonusType(BonusType type)

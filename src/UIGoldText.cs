@@ -22,12 +22,12 @@ public class UIGoldText : MonoBehaviour
 
 	private void OnEnable()
 	{
-		GameEventBroadcaster.OnChangeGoldNumberBroadcast += new System.Action<int, int>(OnChangeText);
+		GameEventBroadcaster.OnChangeGoldNumberBroadcast += OnChangeText;
 	}
 
 	private void OnDisable()
 	{
-		GameEventBroadcaster.OnChangeGoldNumberBroadcast -= new System.Action<int, int>(OnChangeText);
+		GameEventBroadcaster.OnChangeGoldNumberBroadcast -= OnChangeText;
 	}
 
 	private void OnChangeText(int number, int amount)

@@ -25,12 +25,12 @@ public class UILivesText : MonoBehaviour
 
 	private void OnEnable()
 	{
-		GameEventBroadcaster.OnChangeLivesBroadcast += new System.Action<int, int>(OnChangeText);
+		GameEventBroadcaster.OnChangeLivesBroadcast += OnChangeText;
 	}
 
 	private void OnDisable()
 	{
-		GameEventBroadcaster.OnChangeLivesBroadcast -= new System.Action<int, int>(OnChangeText);
+		GameEventBroadcaster.OnChangeLivesBroadcast -= OnChangeText;
 	}
 
 	private void OnChangeText(int number, int amount)

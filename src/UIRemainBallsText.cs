@@ -12,12 +12,12 @@ public class UIRemainBallsText : MonoBehaviour
 
 	private void OnEnable()
 	{
-		GameEventBroadcaster.OnChangeRemainBallBroadcast += new System.Action<int>(OnChangeText);
+		GameEventBroadcaster.OnChangeRemainBallBroadcast += OnChangeText;
 	}
 
 	private void OnDisable()
 	{
-		GameEventBroadcaster.OnChangeRemainBallBroadcast -= new System.Action<int>(OnChangeText);
+		GameEventBroadcaster.OnChangeRemainBallBroadcast -= OnChangeText;
 	}
 
 	private void OnChangeText(int number)

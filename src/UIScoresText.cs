@@ -16,12 +16,12 @@ public class UIScoresText : MonoBehaviour
 
 	private void OnEnable()
 	{
-		GameEventBroadcaster.OnChangeScoreBroadcast += new System.Action<int, int>(OnChangeText);
+		GameEventBroadcaster.OnChangeScoreBroadcast += OnChangeText;
 	}
 
 	private void OnDisable()
 	{
-		GameEventBroadcaster.OnChangeScoreBroadcast -= new System.Action<int, int>(OnChangeText);
+		GameEventBroadcaster.OnChangeScoreBroadcast -= OnChangeText;
 	}
 
 	private void OnChangeText(int number, int amount)

@@ -11,12 +11,12 @@ public class UIStageText : MonoBehaviour
 
 	private void OnEnable()
 	{
-		GameEventBroadcaster.OnChangeStageBroadcast += new System.Action<int>(OnChangeText);
+		GameEventBroadcaster.OnChangeStageBroadcast += OnChangeText;
 	}
 
 	private void OnDisable()
 	{
-		GameEventBroadcaster.OnChangeStageBroadcast -= new System.Action<int>(OnChangeText);
+		GameEventBroadcaster.OnChangeStageBroadcast -= OnChangeText;
 	}
 
 	private void OnChangeText(int number)

@@ -16,12 +16,12 @@ public class UITimeText : MonoBehaviour
 
 	private void OnEnable()
 	{
-		GameEventBroadcaster.OnChangeTimeBroadcast += new System.Action<float>(OnChangeText);
+		GameEventBroadcaster.OnChangeTimeBroadcast += OnChangeText;
 	}
 
 	private void OnDisable()
 	{
-		GameEventBroadcaster.OnChangeTimeBroadcast -= new System.Action<float>(OnChangeText);
+		GameEventBroadcaster.OnChangeTimeBroadcast -= OnChangeText;
 	}
 
 	private void OnChangeText(float time)
