@@ -24,7 +24,7 @@ public class BallScrollView_Item : MonoBehaviour
 		touchItemCallback = callback;
 		if (item == null)
 		{
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 			return;
 		}
 		ballItem = item;

@@ -24,7 +24,7 @@ public class HoopScrollView_Item : MonoBehaviour
 		touchItemCallback = callback;
 		if (item == null)
 		{
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 			return;
 		}
 		hoopItem = item;
@@ -55,7 +55,7 @@ public class HoopScrollView_Item : MonoBehaviour
 	public void SetDim(bool flag)
 	{
 		// Only RGB is halved; alpha stays 1.
-		hoopImage.color = ((!flag) ? new Color(1f, 1f, 1f, 1f) : new Color(0.5f, 0.5f, 0.5f, 1f));
+		hoopImage.color = flag ? new Color(0.5f, 0.5f, 0.5f, 1f) : new Color(1f, 1f, 1f, 1f);
 	}
 
 	public void OnTouchItem()

@@ -15,9 +15,9 @@ public class ItemPicker : MonoBehaviour
 	private void Update()
 	{
 		// With no target set, it stays where it is.
-		if (!(follower == null))
+		if (follower != null)
 		{
-			base.transform.position = follower.position;
+			transform.position = follower.position;
 		}
 	}
 }

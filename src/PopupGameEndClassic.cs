@@ -41,7 +41,7 @@ public class PopupGameEndClassic : PopupBase
 
         // The video button starts disabled when the device reports no network, since a rewarded ad
         // cannot load offline.
-        watchVideoBtn.interactable = !(Application.internetReachability == NetworkReachability.NotReachable);
+        watchVideoBtn.interactable = Application.internetReachability != NetworkReachability.NotReachable;
 
     }
 

@@ -26,7 +26,7 @@ public class UIAddMeterEffect : MonoBehaviour
 
 	private void OnChangeText(int number, int amount)
 	{
-		if (!(text))
+		if (!text)
 		{
 			return;
 		}

@@ -37,7 +37,7 @@ public class UIBestScoreText : MonoBehaviour
 
 	private void OnChangeText(int number, int amount)
 	{
-		if (!(text))
+		if (!text)
 		{
 			return;
 		}

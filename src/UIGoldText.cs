@@ -32,7 +32,7 @@ public class UIGoldText : MonoBehaviour
 
 	private void OnChangeText(int number, int amount)
 	{
-		if (!(text))
+		if (!text)
 		{
 			return;
 		}

@@ -35,7 +35,7 @@ public class UILivesText : MonoBehaviour
 
 	private void OnChangeText(int number, int amount)
 	{
-		if (!(text))
+		if (!text)
 		{
 			return;
 		}

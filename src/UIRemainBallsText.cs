@@ -22,7 +22,7 @@ public class UIRemainBallsText : MonoBehaviour
 
 	private void OnChangeText(int number)
 	{
-		if ((bool)text)
+		if (text)
 		{
 			// The denominator is fixed text, so "7" shows as "7/10".
 			text.text = number + "/10";

@@ -21,7 +21,7 @@ public class UIStageText : MonoBehaviour
 
 	private void OnChangeText(int number)
 	{
-		if (!(text))
+		if (!text)
 		{
 			return;
 		}

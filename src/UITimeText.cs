@@ -26,7 +26,7 @@ public class UITimeText : MonoBehaviour
 
 	private void OnChangeText(float time)
 	{
-		if (!(text))
+		if (!text)
 		{
 			return;
 		}
