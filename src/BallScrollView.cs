@@ -57,10 +57,10 @@ public class BallScrollView : MonoBehaviour
 
 	private void UpdateGridCellSize()
 	{
-		GridLayoutGroup component = content.GetComponent<GridLayoutGroup>();
-		RectTransform component2 = viewport.GetComponent<RectTransform>();
+		GridLayoutGroup grid = content.GetComponent<GridLayoutGroup>();
+		RectTransform viewportRect = viewport.GetComponent<RectTransform>();
 		// Five cells across and two rows fill the viewport.
-		component.cellSize = new Vector2(component2.rect.width / 5f, component2.rect.height / 2f);
+		grid.cellSize = new Vector2(viewportRect.rect.width / 5f, viewportRect.rect.height / 2f);
 	}
 
 	private void ReupdateContentSize()
@@ -73,27 +73,27 @@ public class BallScrollView : MonoBehaviour
 		float x = content.GetComponent<GridLayoutGroup>().cellSize.x;
 		// Columns are the item count halved and rounded up; 7 items give 4 columns, so width is 4
 		// cell widths.
-		x = x * (float)(items.Count / 2 + ((items.Count % 2 > 0) ? 1 : 0));
+		x = x * (items.Count / 2 + ((items.Count % 2 > 0) ? 1 : 0));
 		y = y * 2f;
 		content.sizeDelta = new Vector2(x, y);
 	}
 
 	private void ReupdateScrollViewHeight()
 	{
-		RectTransform component = GetComponent<RectTransform>();
+		RectTransform rect = GetComponent<RectTransform>();
 		// Shortens the view by the banner height; Start runs only once per instance, so this
 		// shrink is applied once.
-		component.sizeDelta = new Vector2(component.sizeDelta.x, component.sizeDelta.y - SingletonDontDestroy<AdManager>.Instance.GetBannerHeight());
+		rect.sizeDelta = new Vector2(rect.sizeDelta.x, rect.sizeDelta.y - SingletonDontDestroy<AdManager>.Instance.GetBannerHeight());
 	}
 
 	private BallScrollView_Item CreateItem()
 	{
 		// Items are added to the list here, so SetPicker clears every earlier item.
-		GameObject gameObject = Object.Instantiate(ballItemPrefab);
-		gameObject.transform.SetParent(content);
-		BallScrollView_Item component = gameObject.GetComponent<BallScrollView_Item>();
-		items.Add(component);
-		return component;
+		GameObject go = Instantiate(ballItemPrefab);
+		go.transform.SetParent(content);
+		BallScrollView_Item item = go.GetComponent<BallScrollView_Item>();
+		items.Add(item);
+		return item;
 	}
 
 	public void OnTouchItem(BallScrollView_Item item)
@@ -106,8 +106,7 @@ public class BallScrollView : MonoBehaviour
 			return;
 		}
 		// The gold check happens before the popup; the purchase itself runs only on OK.
-		int num = BasketUser.GetUserInfo().golds;
-		if (num >= item.ballItem.price)
+		if (BasketUser.GetUserInfo().golds >= item.ballItem.price)
 		{
 			string message = "Unlock with <color=orange>" + item.ballItem.price + "</color> Golds";
 			SingletonDontDestroy<PopupManager>.Instance.ShowYesNo(message, "OK", "Cancel", delegate

@@ -128,7 +128,7 @@ public class GameManager : SingletonDontDestroy<GameManager>
 		popupKindWantToKeep.Add(typeof(PopupMessage));
 		popupManager.DestroyAllPopupOfKind(popupKindWantToKeep);
 
-		Debug.Log(string.Concat("<color=blue>GAME END </color>"));
+		Debug.Log("<color=blue>GAME END </color>");
 		isGameEnd = true;
 		SingletonDontDestroy<GameEventBroadcaster>.instance.OnGameEnd();
 		CheckToShowRating();

@@ -31,9 +31,9 @@ public class HoopScore : Singleton<HoopScore>
         // Converts viewport 0 to 1 into anchored coordinates around the rect's centre: x 0.75 on a
         // 1000-wide rect gives 250.
         var position = (Vector2)Camera.main.WorldToViewportPoint(appearWorldPos.position);
-        var a2 = new Vector2(position.x * fullScreenRect.rect.width - fullScreenRect.rect.width * .5f
+        var anchoredPosition = new Vector2(position.x * fullScreenRect.rect.width - fullScreenRect.rect.width * .5f
             , position.y * fullScreenRect.rect.height - fullScreenRect.rect.height * .5f);
-        GetComponent<RectTransform>().anchoredPosition = a2;
+        GetComponent<RectTransform>().anchoredPosition = anchoredPosition;
     }
 
     [Show]

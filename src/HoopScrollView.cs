@@ -56,10 +56,10 @@ public class HoopScrollView : MonoBehaviour
 
 	private void UpdateGridCellSize()
 	{
-		GridLayoutGroup component = content.GetComponent<GridLayoutGroup>();
-		RectTransform component2 = viewport.GetComponent<RectTransform>();
+		GridLayoutGroup grid = content.GetComponent<GridLayoutGroup>();
+		RectTransform viewportRect = viewport.GetComponent<RectTransform>();
 		// Cells take the full viewport height because there is a single row.
-		component.cellSize = new Vector2(component2.rect.width / 5f, component2.rect.height);
+		grid.cellSize = new Vector2(viewportRect.rect.width / 5f, viewportRect.rect.height);
 	}
 
 	private void ReupdateViewPort()
@@ -70,20 +70,20 @@ public class HoopScrollView : MonoBehaviour
 		}
 		float x = content.GetComponent<GridLayoutGroup>().cellSize.x;
 		// Width is cell width times count; 8 hoops give 8 cells.
-		content.sizeDelta = new Vector2(x * (float)items.Count, content.sizeDelta.y);
+		content.sizeDelta = new Vector2(x * items.Count, content.sizeDelta.y);
 	}
 
 	private void ReupdateScrollViewHeight()
 	{
-		RectTransform component = GetComponent<RectTransform>();
-		component.sizeDelta = new Vector2(component.sizeDelta.x, component.sizeDelta.y - SingletonDontDestroy<AdManager>.Instance.GetBannerHeight());
+		RectTransform rect = GetComponent<RectTransform>();
+		rect.sizeDelta = new Vector2(rect.sizeDelta.x, rect.sizeDelta.y - SingletonDontDestroy<AdManager>.Instance.GetBannerHeight());
 	}
 
 	private HoopScrollView_Item CreateItem()
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(hoopItemPrefab);
-		gameObject.transform.SetParent(content);
-		return gameObject.GetComponent<HoopScrollView_Item>();
+		GameObject go = Instantiate(hoopItemPrefab);
+		go.transform.SetParent(content);
+		return go.GetComponent<HoopScrollView_Item>();
 	}
 
 	public void OnTouchItem(HoopScrollView_Item item)
@@ -95,8 +95,7 @@ public class HoopScrollView : MonoBehaviour
 			BasketUser.SetUsedHoop(item.hoopItem.name);
 			return;
 		}
-		int num = BasketUser.GetUserInfo().golds;
-		if (num >= item.hoopItem.price)
+		if (BasketUser.GetUserInfo().golds >= item.hoopItem.price)
 		{
 			// The prompt says Stars, but the price check and purchase use gold.
 			string message = "Unlock with <color=ogrange>" + item.hoopItem.price + "</color> Stars";

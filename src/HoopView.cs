@@ -42,8 +42,8 @@ public class HoopView : MonoBehaviour
     /// </summary>
     public void SetHinge(bool isLeftHoop)
     {
-        var hingJ = basket.gameObject.GetComponents<HingeJoint2D>();
-        hingJ[0].enabled = !isLeftHoop;
-        hingJ[1].enabled = isLeftHoop;
+        var hingeJoints = basket.gameObject.GetComponents<HingeJoint2D>();
+        hingeJoints[0].enabled = !isLeftHoop;
+        hingeJoints[1].enabled = isLeftHoop;
     }
 }

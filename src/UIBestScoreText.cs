@@ -57,7 +57,7 @@ public class UIBestScoreText : MonoBehaviour
 		}
 		// Counts up from the number currently shown, so the label text must always hold a plain
 		// integer or int.Parse throws.
-		_onChangeTextTweener = DOVirtual.Float(int.Parse(text.text.ToString()), number, 1f, delegate(float f)
+		_onChangeTextTweener = DOVirtual.Float(int.Parse(text.text), number, 1f, delegate(float f)
 		{
 			text.text = (int)f + string.Empty;
 		});

@@ -29,16 +29,16 @@ public class UIBonusEffect : MonoBehaviour
 		text.gameObject.SetActive(true);
 		// Bonus types with no label show as empty text, yet the pop-up still animates.
 		text.text = GetText(type);
-		float num = UnityEngine.Random.Range(15f, 45f);
+		float angle = UnityEngine.Random.Range(15f, 45f);
 		text.gameObject.transform.localScale = new Vector3(2f, 2f, 2f);
-		text.gameObject.transform.localEulerAngles = new Vector3(0f, 0f, num);
+		text.gameObject.transform.localEulerAngles = new Vector3(0f, 0f, angle);
 		text.gameObject.transform.DOKill();
 		if (_hideTweener != null)
 		{
 			_hideTweener.Kill();
 		}
 		text.gameObject.transform.DOScale(Vector3.one, effectDuration / 2f).SetEase(Ease.OutBack);
-		text.gameObject.transform.DORotate(new Vector3(0f, 0f, 0f - num), effectDuration / 2f).SetEase(Ease.OutBack);
+		text.gameObject.transform.DORotate(new Vector3(0f, 0f, -angle), effectDuration / 2f).SetEase(Ease.OutBack);
 		// Hides after effectDuration even when the game is paused, because timeScale is ignored.
 		_hideTweener = DOVirtual.DelayedCall(effectDuration, delegate
 		{

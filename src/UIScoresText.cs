@@ -39,7 +39,7 @@ public class UIScoresText : MonoBehaviour
 			_onScaleTextTweener.Kill();
 		}
 		// Starts from the shown text, so that text must always parse as an integer.
-		_onChangeTextTweener = DOVirtual.Float(int.Parse(text.text.ToString()), number, 1f, delegate(float f)
+		_onChangeTextTweener = DOVirtual.Float(int.Parse(text.text), number, 1f, delegate(float f)
 		{
 			text.text = (int)f + string.Empty;
 		});
