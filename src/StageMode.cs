@@ -10,7 +10,7 @@ public class StageMode : IGameMode
 {
     private GameModeInfo Info;
     private int _currentRemainBalls = 10;
-    private int _currentLives = 10;
+    private int _currentLives = Constant.MAX_LIVES;
 
     private int _currentScore;
     private int _bestScore;
@@ -88,7 +88,7 @@ public class StageMode : IGameMode
         _currentCombo = 0;
         _currentLevel = 0;
         _currentRemainBalls = 10;
-        _currentLives = 10;
+        _currentLives = Constant.MAX_LIVES;
         _currentScore = 0;
         _currentScoreInStage = 0;
         _needComboForInscreaseBallLevel = 0;
